@@ -11,6 +11,12 @@ int m_NextNuggetIndex;
 bool areNuggetsLegendary;
 bool m_TODStarted;
 
+// Set by GetRandomTerrain from the picked region.
+string baseMix;
+string forestType;
+string huntableType;
+string predatorType;
+
 static Dictionary<string, int> dTechList;
 
 // status of techs that should be inactive by default as absolute fallback
@@ -197,15 +203,13 @@ Constraint mMinesAvoidPlayers;  // for North America
 Area mForest;
 Area mBigCliff;
 
+// Quest targets, by area name: extra constraints, and whether they go at the area's centre.
+Dictionary<string, List<Constraint>> mQuestTargetConstraints = new Dictionary<string, List<Constraint>>();
+Dictionary<string, bool> mQuestTargetPlaceAtCenter = new Dictionary<string, bool>();
+
 /////////////////////////////
 // Terrain Data Structures //
 /////////////////////////////
-
-public struct ExternalObjectSet
-{
-	public Dictionary<string, ObjectDef> ObjectList;
-	public Dictionary<string, Grouping> GroupingList;
-};
 
 /// <summary>
 /// Reads every scenario-defined external object and places it in its named area. Returns the
@@ -381,6 +385,36 @@ void CreatePlayerAreas(Class playerAreaClass, int tiles, bool debug) {
 /// </summary>
 void CreatePlayerAreas(Class playerAreaClass, int tiles) {
 	CreatePlayerAreas(playerAreaClass, tiles, false);
+}
+
+void SetQuestTargetPlaceAtCenter(string areaName, bool placeAtCenter) {
+	mQuestTargetPlaceAtCenter[areaName] = placeAtCenter;
+}
+
+/// <summary>
+/// Picks the named region (any case), or a random one when regionName is null; a skirmish map
+/// picks only among the regions allowed in player-versus-player games. The first call fills
+/// terrainList.
+/// </summary>
+void GetRandomTerrain(bool isSkirmish, string regionName) {
+	isMapSkirmish = isSkirmish;
+	if (!isTerrainPickerInitalized) {
+		terrainList.Add("Greek Inland", new TerrainData() { BaseMix = "greek_inland_grass", ForestType = "greek_inland_forest", HuntableType = "Deer", PredatorType = "Wolf", AllowedInPvP = true, RegionType = TerrainPickerRegionType.Greek });
+		terrainList.Add("Egyptian Sand", new TerrainData() { BaseMix = "egyptian_sand", ForestType = "egyptian_palm_forest", HuntableType = "Gazelle", PredatorType = "Lion", AllowedInPvP = true, RegionType = TerrainPickerRegionType.Egypt });
+		terrainList.Add("Celtic Valley", new TerrainData() { BaseMix = "celtic_valley_grass", ForestType = "celtic_maple_forest", HuntableType = "Elk", PredatorType = "Bear", AllowedInPvP = true, RegionType = TerrainPickerRegionType.Celt });
+		isTerrainPickerInitalized = true;
+	}
+	List<string> regions = new List<string>();
+	foreach (KeyValuePair<string, TerrainData> entry in terrainList) {
+		if (regionName == null ? (!isMapSkirmish || entry.Value.AllowedInPvP) : NoCaseCompare(entry.Key, regionName))
+			regions.Add(entry.Key);
+	}
+	region = regions[regionName == null ? RandInt(0, regions.Count - 1) : 0];
+	selectedData = terrainList[region];
+	baseMix = selectedData.BaseMix;
+	forestType = selectedData.ForestType;
+	huntableType = selectedData.HuntableType;
+	predatorType = selectedData.PredatorType;
 }
 
 bool m_MaxTroopCountSet = false;

@@ -7,19 +7,25 @@ public partial class RMScript : RandomMap
 	//==============================================================================================
 	//  Create Islands in Water.  Like to include code to Create around Water Areas.
 	//==============================================================================================
+	// set build terrain setting
 	public enum buildTerrainSettings
 	{
 		/// <summary>
 		/// eNoBuild only defines the islands, and building is left to the caller.
 		/// </summary>
 		eNoBuild,
+		eDontBuild = eNoBuild,
 		eBuildIndividual,
 		/// <summary>
 		/// eBuildAllAreas makes a single BuildAllAreas call after the loop instead of building each
 		/// island.
 		/// </summary>
-		eBuildAllAreas
-	}
+		eBuildAllAreas,
+		/// <summary>
+		/// Count of the settings above; it must stay last.
+		/// </summary>
+		eNumBuildTerrainTypes,
+	};
 
 	// Will pass in list of constraints, allows for some specific placement based on 
 	private void createIslands(List<Constraint> constraints, string islandName, int desiredIslandCount, float minFraction, float maxFraction, float baseHeight, string mixName, float coherence, int smoothDistance, int heightBlend, ElevationType elevationType, float noiseFreq, int noiseOctaves, float noisePersistence, float noiseVariation, float noiseBias, float xLocFraction, float zLocFraction, List<InfluencePoint> influencePoints, List<InfluenceSegment> influenceSegments, buildTerrainSettings buildSettings)

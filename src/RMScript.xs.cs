@@ -68,7 +68,7 @@ public partial class RMScript : RandomMap {
 		SetTriggerEffectParamInt("Player", playerID, false);
 	}
 	public void TriggerEffect_PlayerDestroyAllUnits(int playerID) {
-		AddTriggerEffect("Player Destroy All Buildings");
+		AddTriggerEffect("Player Destroy All Units");
 		SetTriggerEffectParamInt("Player", playerID, false);
 	}
 	public void TriggerEffect_PlayerDestroyAllBuildings(int playerID) {
@@ -229,6 +229,79 @@ public partial class RMScript : RandomMap {
 		AddTriggerEffect("Attach Effect");
 		SetTriggerEffectParamUnit("SrcObject", unitID, false);
 		SetTriggerEffectParam("Filename", filename, false);
+	}
+	public void TriggerEffect_Convert(int unitID, int playerID) {
+		AddTriggerEffect("Convert");
+		SetTriggerEffectParamUnit("SrcObject", unitID, false);
+		SetTriggerEffectParamInt("PlayerID", playerID, false);
+	}
+	public void TriggerEffect_FlashUnits(int unitID, float duration) {
+		AddTriggerEffect("Flash Units");
+		SetTriggerEffectParamUnit("SrcObject", unitID, false);
+		SetTriggerEffectParamFloat("Duration", duration, false);
+	}
+	public void TriggerEffect_PopupText(string strText, float posX, float posY) {
+		AddTriggerEffect("Popup Text");
+		SetTriggerEffectParam("Text", strText, false);
+		SetTriggerEffectParamFloat("PosX", posX, false);
+		SetTriggerEffectParamFloat("PosY", posY, false);
+	}
+	public void TriggerEffect_PlayerLOSChange(int playerID, string strBoolOn, int otherPlayerID) {
+		AddTriggerEffect("Player LOS Change");
+		SetTriggerEffectParamInt("PlayerID", playerID, false);
+		SetTriggerEffectParam("On", strBoolOn, false);
+		SetTriggerEffectParamInt("OtherPlayerID", otherPlayerID, false);
+	}
+
+	// Each condition helper adds one condition to the current trigger, which must hold with the
+	// trigger's other conditions before its effects run.
+	public void TriggerCondition_Timer(float seconds) {
+		AddTriggerCondition("Timer");
+		SetTriggerConditionParamFloat("Seconds", seconds, false);
+	}
+	public void TriggerCondition_QuestVarCheck(string strQuestVar, string strOp, int val) {
+		AddTriggerCondition("Quest Var Check");
+		SetTriggerConditionParam("QVName", strQuestVar, false);
+		SetTriggerConditionParam("Oper", strOp, false);
+		SetTriggerConditionParamInt("Value", val, false);
+	}
+	public void TriggerCondition_PlayerPopulation(int playerID, string strOp, int count) {
+		AddTriggerCondition("Player Population");
+		SetTriggerConditionParamInt("PlayerID", playerID, false);
+		SetTriggerConditionParam("Oper", strOp, false);
+		SetTriggerConditionParamInt("Count", count, false);
+	}
+	public void TriggerCondition_PlayerUnitCount(int playerID, string strUnit, string strOp, int count) {
+		AddTriggerCondition("Player Unit Count");
+		SetTriggerConditionParamInt("PlayerID", playerID, false);
+		SetTriggerConditionParam("ProtoUnit", strUnit, false);
+		SetTriggerConditionParam("Oper", strOp, false);
+		SetTriggerConditionParamInt("Count", count, false);
+	}
+	public void TriggerCondition_ArmyDistanceToPoint(int armyPlayerID, int armyID, string strPos, string strOp, float distance) {
+		AddTriggerCondition("Army Distance to Point");
+		SetTriggerConditionParamArmy("SrcArmy", armyPlayerID, armyID, false);
+		SetTriggerConditionParam("DstPoint", strPos, false);
+		SetTriggerConditionParam("Oper", strOp, false);
+		SetTriggerConditionParamFloat("Distance", distance, false);
+	}
+	public void TriggerCondition_ArmyOwned(int armyPlayerID, int armyID, int ownerID) {
+		AddTriggerCondition("Army Owned");
+		SetTriggerConditionParamArmy("SrcArmy", armyPlayerID, armyID, false);
+		SetTriggerConditionParamInt("PlayerID", ownerID, false);
+	}
+	public void TriggerCondition_ArmyIsDead(int armyPlayerID, int armyID) {
+		AddTriggerCondition("Army Is Dead");
+		SetTriggerConditionParamArmy("SrcArmy", armyPlayerID, armyID, false);
+	}
+	public void TriggerCondition_UnitsInAreaOfPosition(string strPos, int playerID, string strUnitType, float distance, string strOp, int count) {
+		AddTriggerCondition("Units in Area of Position");
+		SetTriggerConditionParam("Position", strPos, false);
+		SetTriggerConditionParamInt("PlayerID", playerID, false);
+		SetTriggerConditionParam("UnitType", strUnitType, false);
+		SetTriggerConditionParamFloat("Distance", distance, false);
+		SetTriggerConditionParam("Oper", strOp, false);
+		SetTriggerConditionParamInt("Count", count, false);
 	}
 
 	/// <summary>

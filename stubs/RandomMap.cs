@@ -317,7 +317,7 @@ namespace RM
 		/// <summary>
 		/// A random spot inside the built area, taken as a disc of its size.
 		/// </summary>
-		public void RandomSpot(out float xFraction, out float zFraction)
+		internal void RandomSpot(out float xFraction, out float zFraction)
 		{
 			double radius = Math.Sqrt(Size * Engine.MapX * Engine.MapZ / Math.PI) * Math.Sqrt(RandomMap.RandFloat(0.0f, 1.0f));
 			double angle = RandomMap.RandFloat(0.0f, 2.0f * (float)Math.PI);

@@ -34,6 +34,7 @@ public class PlayerTests
 			new ExternalObject { Area = "Player1", Team = 1, Type = "proto", Name = "noData", Data = "", Count = 1 },
 			new ExternalObject { Area = "Player1", Team = 1, Type = "proto", Name = "none", Data = "Eg_Civ_Villager", Count = 0 },
 			new ExternalObject { Area = "Free", Team = 0, Type = "proto", Name = "scattered", Data = "BerryBush", Count = 2 },
+			new ExternalObject { Area = "Free", Team = 0, Type = "proto", Name = "flag", Data = "Flag", Count = 1, ForceToCenter = true },
 			new ExternalObject { Area = "Free", Team = 2, Type = "group", Name = "camp", Data = "Grouping_Camp01", Count = 2, RotateUnitOrientations = true },
 			new ExternalObject { Area = "Free", Team = 2, Type = "other", Name = "unknown", Data = "Eg_Civ_Villager", Count = 1 },
 		});
@@ -42,15 +43,16 @@ public class PlayerTests
 
 		Map.Call(script, "PlaceExternalObjects", Map.Field<Class>(script, "mQuestTargetClass"), 0.0f);
 
-		Assert.Equal(new[] { "villagers", "none", "scattered" }, Engine.ObjectDefs.Select(d => d.Name));
-		// Player areas take their objects at the centre.
+		Assert.Equal(new[] { "villagers", "none", "scattered", "flag" }, Engine.ObjectDefs.Select(d => d.Name));
+		// Player areas take their objects at the centre, and so does an object forced there.
 		Assert.All(Engine.Units.Where(u => u.Proto == "Ro_Civ_Villager"), u => Assert.Equal((3, "80 120"), (u.Owner, Engine.Text(u.X, u.Z))));
 		Assert.Equal(3, Engine.ObjectDefs[0].Placed.Count);
+		Assert.Equal("200 200", Engine.Text(Engine.Units.Single(u => u.Proto == "Flag").X, Engine.Units.Single(u => u.Proto == "Flag").Z));
 		Assert.NotNull(Engine.ObjectDefs[0].QuestTargetIndicator);
 		Assert.Empty(Engine.ObjectDefs[1].Placed);
 		// Elsewhere they lie anywhere in the area: 1% of the map is a disc of about 23 m.
 		Assert.All(Engine.Units.Where(u => u.Proto == "BerryBush"), u => Assert.InRange((u.X - 200.0f) * (u.X - 200.0f) + (u.Z - 200.0f) * (u.Z - 200.0f), 0.0f, 23.0f * 23.0f));
-		Assert.Equal(5, Engine.Units.Count);
+		Assert.Equal(6, Engine.Units.Count);
 		Grouping camp = Engine.Groupings.Single();
 		Assert.Equal(("camp", "Grouping_Camp01", 2, true), (camp.Name, camp.GroupingName, camp.Placed.Count, camp.RotateUnitOrientations));
 		Assert.Equal("questTargets", camp.Classes.Single().Name);

@@ -5,7 +5,7 @@ public partial class RMScript : RandomMap
 	// Takes two way points and connects them.
 	private void createPath(List<InfluencePoint> waypoints, int pointsPerWaypoint, string name, string pathTexture, float minSize, float maxSize, float coherence, int smoothDistance, float randomness)
 	{
-		// A pointsPerWaypoint of 4 gives pieces a quarter of a leg long. Values of 1 or less make
+		// A pointsPerWaypoint of 4 gives four pieces a quarter of a leg long. Values below 1 make
 		// no pieces.
 		float idealPointOffset = 1.0f / (float)pointsPerWaypoint;
 
@@ -14,7 +14,7 @@ public partial class RMScript : RandomMap
 		{
 			InfluenceSegment iS = new InfluenceSegment(waypoints[i].xFraction, waypoints[i].zFraction, waypoints[i + 1].xFraction, waypoints[i + 1].zFraction);
 
-			for (int j = 0; j < pointsPerWaypoint - 1; j++)
+			for (int j = 0; j < pointsPerWaypoint; j++)
 			{
 				float locX1 = 0f;
 				float locX2 = 0f;

@@ -538,9 +538,9 @@ public partial class RMScript : RandomMap
 			TriggerEffect_SetTechStatus(coOpPlayer, UtilsCH_GetAgeTechID(coOpPlayer, 2), 2);
 		}
 
-		// Every [X] secons, grant gold to the AIs
+		// Every 15 seconds, grant gold to the AIs
 		CreateTrigger("enemyGoldTrickle", true, false, true);
-		TriggerCondition_Timer(cCliffVsCliffDist); 
+		TriggerCondition_Timer(15.0f); 
 		TriggerEffect_GrantResources(enemyPlayer1, "gold", 40);
 		TriggerEffect_GrantResources(enemyPlayer2, "gold", 40);
 		TriggerEffect_GrantResources(enemyPlayer3, "gold", 40);

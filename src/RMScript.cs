@@ -205,10 +205,9 @@ public partial class RMScript : RandomMap
 		// Allow our units to go non-idle. Only if we specify something in here
 		if (MaintainCount > 0)
 		{
-			// "<=" lets the count reach MaintainCount + 1: with 3, a deploy still runs when 3
-			// exist, giving 4. The at-location version uses "<". The count covers every unit of
-			// this type the player owns, including those from other camps.
-			TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<=", MaintainCount);
+			// "<" keeps the count at MaintainCount at most, as the at-location version does. The
+			// count covers every unit of this type the player owns, including those from other camps.
+			TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<", MaintainCount);
 		}
 
 		// Testing adding ability to shut off spawners.

@@ -57,20 +57,20 @@ public class CampAndAttackTests
 	}
 
 	[Fact]
-	public void Camps_ShareTheIndex_AndTheAreaVersionKeepsOneMoreUnit()
+	public void Camps_ShareTheIndex_AndBothKeepTheMaintainCount()
 	{
 		RMScript script = Map.Start();
 		Class spawner = new Class("spawner");
 		Area area = Map.Built("campArea", 0.5f, 0.5f, 0.01f);
 
-		// In an area: edge and class distances above zero add their constraints; "<=" on the maintain count.
+		// In an area: edge and class distances above zero add their constraints; "<" on the maintain count.
 		script.UtilsCA_MakeCampInArea(2, "Pe_Bldg_Market", "Pe_Civ_Caravan", 0.0f, 10.0f, null, spawner, area, 4.0f, 20.0f, null, 3);
 		// At a location: "<" on the maintain count.
 		script.UtilsCA_MakeCampAtLoc(2, "Pe_Bldg_Market", "Pe_Civ_Caravan", 0.0f, 10.0f, null, spawner, 0.2f, 0.2f, null, 3);
 
 		Trigger inArea = Map.Trigger("UtilsCA_CAMPA_1001_TRIGGER_SPAWN");
 		Trigger atLoc = Map.Trigger("UtilsCA_CAMPL_1002_TRIGGER_SPAWN");
-		Assert.Equal(("<=", "3"), (inArea.Conditions[2].Params["Oper"], inArea.Conditions[2].Params["Count"]));
+		Assert.Equal(("<", "3"), (inArea.Conditions[2].Params["Oper"], inArea.Conditions[2].Params["Count"]));
 		Assert.Equal(("<", "3"), (atLoc.Conditions[2].Params["Oper"], atLoc.Conditions[2].Params["Count"]));
 		Assert.Equal(new[] { "UtilsCA_CAMPA_1001_EDGE", "UtilsCA_CAMPA_1001_CLASS" }, Engine.ObjectDefs[0].Constraints.Select(c => c.Name));
 

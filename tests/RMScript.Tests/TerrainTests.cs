@@ -108,10 +108,13 @@ public class TerrainTests
 		List<RMScript.InfluencePoint> waypoints = new List<RMScript.InfluencePoint> { new RMScript.InfluencePoint(0.1f, 0.1f), new RMScript.InfluencePoint(0.5f, 0.1f), new RMScript.InfluencePoint(0.5f, 0.5f) };
 		Map.Call(script, "createPath", waypoints, 4, "road", "road_texture", 0.001f, 0.002f, 0.5f, 2, 0.0f);
 
-		Assert.Equal(new[] { "road00", "road01", "road02", "road10", "road11", "road12" }, Engine.Areas.Where(a => a.Built && a.Classes.Single().Name == "path").Select(a => a.Name));
+		Assert.Equal(new[] { "road00", "road01", "road02", "road03", "road10", "road11", "road12", "road13" }, Engine.Areas.Where(a => a.Built && a.Classes.Single().Name == "path").Select(a => a.Name));
 		// The second piece of the first leg runs from a quarter to half of it; its centre is at 3/8.
 		Assert.Equal(0.25f, Map.Area("road01").X, 4);
 		Assert.Equal(0.1f, Map.Area("road01").Z, 4);
+		// The last piece of each leg ends at the next waypoint: its centre is at 7/8.
+		Assert.Equal(0.45f, Map.Area("road03").X, 4);
+		Assert.Equal(0.45f, Map.Area("road13").Z, 4);
 		Assert.Equal("road_texture", Map.Area("road12").Settings["TerrainType"]);
 
 		new RMScript.InfluenceSegment(0.2f, 0.4f, 0.6f, 0.8f).GetPoint(0.25f, out float x, out float z);

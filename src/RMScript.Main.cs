@@ -532,10 +532,10 @@ public partial class RMScript : RandomMap
 
 		// Advance ages for players.
 		CreateTrigger("setPlayerAge", true, true);
-		TriggerEffect_SetTechStatus(1, UtilsCH_GetAgeTechID(1, 2), 2);
+		TriggerEffect_SetTechStatus(1, UtilsCH_GetAgeTechID(1, 2), m_TechStatusActive);
 		if (RandomMap.IsPlayerHuman(coOpPlayer))
 		{
-			TriggerEffect_SetTechStatus(coOpPlayer, UtilsCH_GetAgeTechID(coOpPlayer, 2), 2);
+			TriggerEffect_SetTechStatus(coOpPlayer, UtilsCH_GetAgeTechID(coOpPlayer, 2), m_TechStatusActive);
 		}
 
 		// Every 15 seconds, grant gold to the AIs

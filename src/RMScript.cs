@@ -217,9 +217,9 @@ public partial class RMScript : RandomMap
 		}
 
 		// Dont allow us to spawn a ton of things.
-		TriggerCondition_PlayerPopulation(playerID, "<", 180);
+		TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
 		// ATTACK_COMPLETE is shared by every camp and attack trigger; UtilsAH_SetAttackComplete
-		// sets it to 1, which stops all of them. The population cap of 180 above applies whatever
+		// sets it to 1, which stops all of them. The population cap above applies whatever
 		// MaintainCount is.
 		TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
 
@@ -384,7 +384,7 @@ public partial class RMScript : RandomMap
 		}
 
 		// Dont allow us to spawn a ton of things.
-		TriggerCondition_PlayerPopulation(playerID, "<", 180);
+		TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
 		TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
 
 		// How many units to deploy
@@ -599,7 +599,6 @@ public partial class RMScript : RandomMap
 			}
 		}
 
-		// The cap here is m_MaxPopAllowed, while camp spawners use a fixed 180.
 		TriggerCondition_PlayerPopulation(nPlayer, "<", m_MaxPopAllowed);
 		TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
 

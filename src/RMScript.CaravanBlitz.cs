@@ -235,19 +235,19 @@ public partial class RMScript : RandomMap
 
         int conversionBellsAndWhistlesTriggerID = CreateTrigger(uniquePlacementString + "ConvertedBellsAndWhistles",
             false, false);
-        TriggerEffect_FlashUnits(tcID, (float) 3.0);
+        TriggerEffect_FlashUnits(tcID, 3.0f);
         for (int i = 0; i < team1PlayerIDs.Count; i++)
         {
-            TriggerEffect_FlareMinimap(team1PlayerIDs[i], (float) 3.0, tcTriggerString, "true");
+            TriggerEffect_FlareMinimap(team1PlayerIDs[i], 3.0f, tcTriggerString, "true");
         }
         TriggerEffect_PopupText(messageTCAcquired, 0.5f, 0.25f);
 
         int lostConversionBellsAndWhistlesTriggerID = CreateTrigger(uniquePlacementString + "EnemyConvertedBellsAndWhistles",
             false, false);
-        TriggerEffect_FlashUnits(tcID, (float) 3.0);
+        TriggerEffect_FlashUnits(tcID, 3.0f);
         for (int i = 0; i < team1PlayerIDs.Count; i++)
         {
-            TriggerEffect_FlareMinimap(team1PlayerIDs[i], (float) 3.0, tcTriggerString, "true");
+            TriggerEffect_FlareMinimap(team1PlayerIDs[i], 3.0f, tcTriggerString, "true");
         }
         TriggerEffect_PopupText(messageTCLost, 0.5f, 0.25f);
 
@@ -261,18 +261,18 @@ public partial class RMScript : RandomMap
                 2,
                 false,
                 false);
-            TriggerCondition_Timer((float) 5.0f);
+            TriggerCondition_Timer(5.0f);
             TriggerCondition_UnitsInAreaOfPosition(tcTriggerString, team2TCOwner, "AbstractTownCenter",
-                (float) 1.0f, ">=", 1);
+                1.0f, ">=", 1);
             TriggerCondition_UnitsInAreaOfPosition(tcTriggerString, team1PlayerID, "Military",
-                (float) convertRadius, ">=", 1);
+                convertRadius, ">=", 1);
             for (int j = 0; j < team2PlayerIDs.Count; j++)
             {
                 TriggerCondition_UnitsInAreaOfPosition(tcTriggerString, team2PlayerIDs[j], "Military",
-                    (float)convertRadius, "==", 0);
+                    convertRadius, "==", 0);
             }
             TriggerCondition_UnitsInAreaOfPosition(tcTriggerString, mercenaryPlayer, "Military",
-                (float)convertRadius, "==", 0);
+                convertRadius, "==", 0);
 
             TriggerEffect_Convert(tcID, team1OwnerID);
             TriggerEffect_FireEvent(conversionBellsAndWhistlesTriggerID);
@@ -288,15 +288,15 @@ public partial class RMScript : RandomMap
                 2,
                 false,
                 false);
-            TriggerCondition_Timer((float)5.0f);
+            TriggerCondition_Timer(5.0f);
             TriggerCondition_UnitsInAreaOfPosition(tcTriggerString, team1TCOwner, "AbstractTownCenter",
-                (float)1.0f, ">=", 1);
+                1.0f, ">=", 1);
             TriggerCondition_UnitsInAreaOfPosition(tcTriggerString, team2PlayerID, "Military",
-                (float)convertRadius, ">=", 1);
+                convertRadius, ">=", 1);
             for (int j = 0; j < team1PlayerIDs.Count; j++)
             {
                 TriggerCondition_UnitsInAreaOfPosition(tcTriggerString, team1PlayerIDs[j], "Military",
-                    (float)convertRadius, "==", 0);
+                    convertRadius, "==", 0);
             }
 
             TriggerEffect_Convert(tcID, team2OwnerID);
@@ -310,15 +310,15 @@ public partial class RMScript : RandomMap
                 2,
                 false,
                 false);
-        TriggerCondition_Timer((float)5.0f);
+        TriggerCondition_Timer(5.0f);
         TriggerCondition_UnitsInAreaOfPosition(tcTriggerString, team1TCOwner, "AbstractTownCenter",
-            (float)1.0f, ">=", 1);
+            1.0f, ">=", 1);
         TriggerCondition_UnitsInAreaOfPosition(tcTriggerString, mercenaryPlayer, "Military",
-            (float)convertRadius, ">=", 1);
+            convertRadius, ">=", 1);
         for (int j = 0; j < team1PlayerIDs.Count; j++)
         {
             TriggerCondition_UnitsInAreaOfPosition(tcTriggerString, team1PlayerIDs[j], "Military",
-                (float)convertRadius, "==", 0);
+                convertRadius, "==", 0);
         }
 
         TriggerEffect_Convert(tcID, team2OwnerID);
@@ -334,8 +334,6 @@ public partial class RMScript : RandomMap
         float fz = 0;
         placementLocationArea.GetLocation(ref fx, ref fz);
 
-        Vector<float> marketLocRelative = new Vector<float>(fx, fz);
-
         Area marketPlacementArea = new Area("marketPlacementArea" + playerID);
         marketPlacementArea.SetLocation(fx, fz);
         marketPlacementArea.SetSize(RandomMap.XMetersToFraction(1), RandomMap.XMetersToFraction(1));
@@ -346,12 +344,12 @@ public partial class RMScript : RandomMap
         UtilsCA_MakeCampAtLoc(playerID,
             UtilsCH_GetPlayerCivUnitBySuffix(playerID, "Bldg_Market"),
             UtilsCH_GetCaravan(playerID),
-            (float)10,
+            10.0f,
             15.0f,
             null,
             mClassSpawner,
-            marketLocRelative.X, 
-            marketLocRelative.Z,
+            fx,
+            fz,
             null,
             0,
             0,
@@ -394,7 +392,7 @@ public partial class RMScript : RandomMap
             float fx = RandomMap.RandFloat(0.01f, 0.99f);
             float fz = RandomMap.RandFloat(0.01f, 0.99f);
 
-            if (rockDef.PlaceAtLoc(0, (float) fx, (float) fz, 1) > 0)
+            if (rockDef.PlaceAtLoc(0, fx, fz, 1) > 0)
             {
                 berryClusterCounter++;
             }

@@ -515,9 +515,9 @@ public partial class RMScript : RandomMap
 	private void preInitSetup()
 	{
 		CreateTrigger("associateAIsAndTCOwners", true, true);
-		TriggerEffect_AIFunc(enemyPlayer1, "setAssociatedTCOwnerID", (team2TCOwner));
-		TriggerEffect_AIFunc(enemyPlayer2, "setAssociatedTCOwnerID", (team2TCOwner));
-		TriggerEffect_AIFunc(enemyPlayer3, "setAssociatedTCOwnerID", (team2TCOwner));
+		TriggerEffect_AIFunc(enemyPlayer1, "setAssociatedTCOwnerID", team2TCOwner);
+		TriggerEffect_AIFunc(enemyPlayer2, "setAssociatedTCOwnerID", team2TCOwner);
+		TriggerEffect_AIFunc(enemyPlayer3, "setAssociatedTCOwnerID", team2TCOwner);
 	}
 
 	private void postInitSetup()

@@ -50,7 +50,7 @@ public partial class RMScript : RandomMap
 					done = true;
 			} while (done == false);
 
-			return (animalData);
+			return animalData;
 		}
 	};
 

@@ -7,7 +7,7 @@ public partial class RMScript : RandomMap
 	{
 		// A pointsPerWaypoint of 4 gives four pieces a quarter of a leg long. Values below 1 make
 		// no pieces.
-		float idealPointOffset = 1.0f / (float)pointsPerWaypoint;
+		float idealPointOffset = 1.0f / pointsPerWaypoint;
 
 		// Fewer than two waypoints make no path.
 		for (int i = 0; i < waypoints.Count - 1; i++)

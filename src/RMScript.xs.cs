@@ -639,8 +639,8 @@ public partial class RMScript : RandomMap {
 				float z_offset = (float)System.Math.Sin(angle) * dx + (float)System.Math.Cos(angle) * dz;
 				// Clamped to the 0..1 map fraction range. Near a map edge, several tries can clamp
 				// to the same edge point.
-				float fx = (float)System.Math.Min(1, System.Math.Max(0, px + (x_offset * radius)));
-				float fz = (float)System.Math.Min(1, System.Math.Max(0, pz + (z_offset * radius)));
+				float fx = System.Math.Min(1, System.Math.Max(0, px + (x_offset * radius)));
+				float fz = System.Math.Min(1, System.Math.Max(0, pz + (z_offset * radius)));
 
 				// attempt is appended to the name so each try builds its own area. Player 2, try 3
 				// gives "player forest 23".

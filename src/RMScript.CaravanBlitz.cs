@@ -365,8 +365,8 @@ public partial class RMScript : RandomMap
         List<Constraint> constraints,
         List<Class> addToClasses)
     {
-        ObjectDef rockDef = new ObjectDef(uniqueName + "berries");
-        rockDef.AddItem("BerryBush",
+        ObjectDef berryDef = new ObjectDef(uniqueName + "berries");
+        berryDef.AddItem("BerryBush",
             berriesPerCluster,
             2);
 
@@ -374,14 +374,14 @@ public partial class RMScript : RandomMap
         {
             for (int i = 0; i < addToClasses.Count; i++)
             {
-                rockDef.AddToClass(addToClasses[i]);
+                berryDef.AddToClass(addToClasses[i]);
             }
         }
         if (constraints != null)
         {
             for (int i = 0; i < constraints.Count; i++)
             {
-                rockDef.AddConstraint(constraints[i]);
+                berryDef.AddConstraint(constraints[i]);
             }
         }
 
@@ -392,7 +392,7 @@ public partial class RMScript : RandomMap
             float fx = RandomMap.RandFloat(0.01f, 0.99f);
             float fz = RandomMap.RandFloat(0.01f, 0.99f);
 
-            if (rockDef.PlaceAtLoc(0, fx, fz, 1) > 0)
+            if (berryDef.PlaceAtLoc(0, fx, fz, 1) > 0)
             {
                 berryClusterCounter++;
             }

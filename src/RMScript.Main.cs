@@ -139,16 +139,16 @@ public partial class RMScript : RandomMap
 	{
 		if (!(string.IsNullOrEmpty(strCampGrouping)))
 		{
-			Grouping InfectedGroup = new Grouping(strPrefix + nCampIndex + "_GROUPING_", strCampGrouping);
-			InfectedGroup.SetGroupingPlaceOffMapOK(true);			// Setting this to "true" so that clouds can go near the edge of the map.
-			InfectedGroup.SetMinDistance(0.0f);
-			InfectedGroup.SetMaxDistance(0.0f);
+			Grouping campGrouping = new Grouping(strPrefix + nCampIndex + "_GROUPING_", strCampGrouping);
+			campGrouping.SetGroupingPlaceOffMapOK(true);			// Setting this to "true" so that clouds can go near the edge of the map.
+			campGrouping.SetMinDistance(0.0f);
+			campGrouping.SetMaxDistance(0.0f);
 			if (bRotate)
 			{
-				InfectedGroup.SetRotationType(RM.GroupingRotationType.normalToTerrainAndRandomRotateAroundNormal);
-				InfectedGroup.SetRotateUnitOrientations(true);
+				campGrouping.SetRotationType(RM.GroupingRotationType.normalToTerrainAndRandomRotateAroundNormal);
+				campGrouping.SetRotateUnitOrientations(true);
 			}
-			InfectedGroup.PlaceAtLoc(playerID, XMetersToFraction(LocX), ZMetersToFraction(LocZ), 1);
+			campGrouping.PlaceAtLoc(playerID, XMetersToFraction(LocX), ZMetersToFraction(LocZ), 1);
 		}
 	}
 	public void UtilsAH_SetMaxDeployedTroopCount(int nMaxCount)
@@ -216,7 +216,7 @@ public partial class RMScript : RandomMap
 		Constraint krQTForestConstraint = new ClassDistanceConstraint("avoidforest", mClassForest, 5.0f);
 
 		// Berry Bush -> Berry Bush
-		Constraint krBerryBrushConstraint = new ClassDistanceConstraint("berryVsBerry", berryBush, 10.0f);
+		Constraint krBerryBushConstraint = new ClassDistanceConstraint("berryVsBerry", berryBush, 10.0f);
 
 		// MarketBufferArea_Class Constraint
 		Constraint krMarketBufferAreaConstraint = new ClassDistanceConstraint("avoidMarketBufferAreaClass", marketBufferAreaClass, 20);
@@ -228,7 +228,7 @@ public partial class RMScript : RandomMap
 		List<Constraint> QuestTargetConstraintList = new List<Constraint>() { krMedQuestTargetConstraint, krPlayerConstraint };
 		List<Constraint> krCliffConstraintList     = new List<Constraint>() { krPlayerOtherConstraint, krOpenAreaConstraint, krQuestTargetConstraint, krSpawnerConstraint};
 		List<Constraint> krForestConstraintList    = new List<Constraint>() { krShortQuestTargetConstraint, krSpawnerConstraint, krForestForestConstraint };
-		List<Constraint> krBerryConstraintList     = new List<Constraint>() { krPlayerOtherConstraint, krSpawnerConstraint, krQTForestConstraint, krBerryBrushConstraint };
+		List<Constraint> krBerryConstraintList     = new List<Constraint>() { krPlayerOtherConstraint, krSpawnerConstraint, krQTForestConstraint, krBerryBushConstraint };
 		List<Constraint> krMarketBufferAreaConstraintList = new List<Constraint>() { krMarketBufferAreaConstraint, krSpawnerClassConstraint, krFarQuestTargetConstraint };
 
 		// Player areas. The rest of the map is balanced around these points, such as lakes, cliffs and mines.

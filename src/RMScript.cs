@@ -138,8 +138,8 @@ public partial class RMScript : RandomMap
 		}
 		if (nClassDist > 0.0f)
 		{
-			Constraint classDistace = new ClassDistanceConstraint(strMakeCamp + m_CurrentCampIndex + "_CLASS", cSpawnerClass, nClassDist);
-			campFactory.AddConstraint(classDistace);
+			Constraint classDistance = new ClassDistanceConstraint(strMakeCamp + m_CurrentCampIndex + "_CLASS", cSpawnerClass, nClassDist);
+			campFactory.AddConstraint(classDistance);
 		}
 
 		campFactory.PlaceInArea(playerID, spawnArea, 1);

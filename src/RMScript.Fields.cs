@@ -207,10 +207,6 @@ Area mBigCliff;
 Dictionary<string, List<Constraint>> mQuestTargetConstraints = new Dictionary<string, List<Constraint>>();
 Dictionary<string, bool> mQuestTargetPlaceAtCenter = new Dictionary<string, bool>();
 
-/////////////////////////////
-// Terrain Data Structures //
-/////////////////////////////
-
 /// <summary>
 /// Reads every scenario-defined external object and places it in its named area. Returns the
 /// created ObjectDefs and Groupings keyed by object name, including ones with a zero count that
